@@ -1,0 +1,8 @@
+namespace BulkSmsWebApp
+{
+    public partial class Login
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.Button Button1;
+    }
+}
