@@ -10,7 +10,7 @@ namespace BulkSmsWebApp
 {
     public partial class Attendance : System.Web.UI.Page
     {
-        SqlDataAdapter da = new SqlDataAdapter("", "Data Source=localhost;Initial Catalog=IT;Integrated Security=True");
+        SqlDataAdapter da = new SqlDataAdapter("", System.Configuration.ConfigurationManager.ConnectionStrings["mycon"].ToString());
         DataSet ds = new DataSet();
         protected void Data_load_fun(int Syear)
         {

@@ -11,7 +11,7 @@ namespace BulkSmsWebApp
 {
     public partial class Others : System.Web.UI.Page
     {
-        SqlDataAdapter da = new SqlDataAdapter("", "Data Source=localhost;Initial Catalog=IT;Integrated Security=True");
+        SqlDataAdapter da = new SqlDataAdapter("", System.Configuration.ConfigurationManager.ConnectionStrings["mycon"].ToString());
         DataSet ds = new DataSet();
         protected void Page_Load(object sender, EventArgs e)
         {

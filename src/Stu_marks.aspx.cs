@@ -19,7 +19,7 @@ namespace BulkSmsWebApp
         void savedata(int rollno1, string sname1, string fname1, string mname1)
         {
             string s = "insert into studentdetail(rollno,sname,fathername,mothername) values(@rollno,@sname,@fname,@mname)";
-            SqlConnection con = new SqlConnection("Data Source=Soldetia-Pc; Initial Catalog=IT; Integrated Security=true");
+            SqlConnection con = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["mycon"].ToString());
             con.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.CommandText = s;
@@ -56,7 +56,7 @@ namespace BulkSmsWebApp
         void UpdateDatabase(int rollno1, string sname1, string fname1, string mname1)
         {
             string s = "update studentdetail set sname=@sname, fathername=@fname, mothername=@mname where rollno=@rollno";
-            SqlConnection con = new SqlConnection("Data Source=Soldetia-Pc; Initial Catalog=IT; Integrated Security=True");
+            SqlConnection con = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["mycon"].ToString());
             con.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.CommandText = s;

@@ -11,7 +11,7 @@ namespace BulkSmsWebApp
 {
     public partial class WebForm3 : System.Web.UI.Page
     {
-        SqlConnection con = new SqlConnection("server=localhost;database=IT;integrated security=true");
+        SqlConnection con = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["mycon"].ToString());
         SqlDataAdapter da;
         DataSet ds;
         SqlCommand cmd;
