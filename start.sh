@@ -14,8 +14,9 @@ dotnet build stubs/SqlServer
 
 nohup dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll src/App_Data/IT.sql "$run/IT.db" 1433 > "$run/sqlserver.log" 2>&1 &
 echo $! > "$run/sqlserver.pid"
-# The SMS gateway stand-in starts here.
-MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$PWD/src" /socket=tcp:127.0.0.1:9000 > "$run/fastcgi.log" 2>&1 &
+nohup python3 stubs/SmsGateway/gateway.py "$run/outbox.txt" 8081 > "$run/gateway.log" 2>&1 &
+echo $! > "$run/gateway.pid"
+MONO_IOMAP=all http_proxy=http://127.0.0.1:8081 nohup fastcgi-mono-server4 /applications=/:"$PWD/src" /socket=tcp:127.0.0.1:9000 > "$run/fastcgi.log" 2>&1 &
 echo $! > "$run/fastcgi.pid"
 nginx -p "$run" -c "$PWD/nginx.conf"
 
