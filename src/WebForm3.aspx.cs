@@ -457,8 +457,8 @@ namespace BulkSmsWebApp
         }
         protected void GridView1_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
-            // The roll number is read from cell 1 of the row that is still displayed.
-            string roll_no = GridView1.Rows[e.RowIndex].Cells[1].Text;
+            // The roll number is read from cell 2 of the row that is still displayed.
+            string roll_no = GridView1.Rows[e.RowIndex].Cells[2].Text;
             cmd = new SqlCommand("delete from stud_info where Roll_No=@Roll_No", con);
             cmd.Parameters.AddWithValue("@Roll_No", roll_no);
             cmd.CommandType = CommandType.Text;
@@ -611,11 +611,12 @@ namespace BulkSmsWebApp
         }
 
         /// <summary>
-        /// Only EditIndex is reset. e.NewPageIndex is not applied here.
+        /// EditIndex is reset and e.NewPageIndex is applied before the data is bound again.
         /// </summary>
         protected void GridView1_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             GridView1.EditIndex = -1;
+            GridView1.PageIndex = e.NewPageIndex;
             GetData();
         }
         protected void GridView1_SelectedIndexChanged(object sender, EventArgs e)

@@ -45,6 +45,13 @@ namespace BulkSmsWebApp.Tests
             return Post(changes.Append(("__EVENTTARGET", target)).Append(("__EVENTARGUMENT", argument)));
         }
 
+        /// <summary>Clicks the first link with that text that posts back.</summary>
+        public Task ClickLink(string text, params (string Name, string Value)[] changes)
+        {
+            Match link = Regex.Match(Html, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*)&#39;\\)\">" + text + "</a>");
+            return PostBack(link.Groups[1].Value, link.Groups[2].Value, changes);
+        }
+
         /// <summary>Clicks the button with a file chosen in the file box named fileBox.</summary>
         public async Task Upload(string button, string fileBox, string path)
         {
