@@ -1,0 +1,30 @@
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace BulkSmsWebApp.Tests
+{
+    public class StudentDetailsTests
+    {
+        static string Sheet(string name) => Path.Combine(Outbox.Root, "tests", "data", name);
+
+        [Fact]
+        public async Task Import_saves_each_row_and_update_stops_at_the_first_empty_roll_number()
+        {
+            Db.Execute("delete from studentdetail");
+            var browser = new Browser();
+            await browser.Get("Stu_marks.aspx");
+            await browser.Upload("Button1", "FileUpload1", Sheet("students.xls"));
+            Assert.Contains("Data Has Been Saved Successfully", browser.Html);
+            Assert.Equal(new[] { "601", "Anu", "Ravi", "Mala" }, Db.Query("select * from studentdetail where rollno=601").Single());
+            Assert.Equal(3, Db.Query("select * from studentdetail").Count);
+
+            await browser.Upload("Button2", "FileUpload1", Sheet("students-changed.xls"));
+            Assert.Contains("Data Has Been Updated Successfully", browser.Html);
+            Assert.Equal(new[] { "601", "Anu R", "Ravi K", "Mala K" }, Db.Query("select * from studentdetail where rollno=601").Single());
+            Assert.Equal(new[] { "602", "Babu", "Siva", "Rani" }, Db.Query("select * from studentdetail where rollno=602").Single());
+            Assert.False(File.Exists(Path.Combine(Outbox.Root, "src", "ExcelFile", "students-changed.xls")));
+        }
+    }
+}
