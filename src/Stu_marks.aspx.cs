@@ -29,6 +29,7 @@ namespace BulkSmsWebApp
             cmd.Parameters.AddWithValue("@fname", fname1);
             cmd.Parameters.AddWithValue("@mname", mname1);
             cmd.ExecuteNonQuery();
+            con.Close();
         }
 
         protected void Button1_Click(object sender, EventArgs e)
@@ -66,6 +67,7 @@ namespace BulkSmsWebApp
             cmd.Parameters.AddWithValue("@mname", mname1);
             cmd.Parameters.AddWithValue("@rollno", rollno1);
             cmd.ExecuteNonQuery();
+            con.Close();
         }
 
         protected void Button2_Click(object sender, EventArgs e)

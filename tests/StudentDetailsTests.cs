@@ -9,6 +9,8 @@ namespace BulkSmsWebApp.Tests
     {
         static string Sheet(string name) => Path.Combine(Outbox.Root, "tests", "data", name);
 
+        /// <summary>The sheets hold more rows than the connection pool (100), and in the changed
+        /// one an empty roll number comes before roll 705.</summary>
         [Fact]
         public async Task Import_saves_each_row_and_update_stops_at_the_first_empty_roll_number()
         {
@@ -17,13 +19,13 @@ namespace BulkSmsWebApp.Tests
             await browser.Get("Stu_marks.aspx");
             await browser.Upload("Button1", "FileUpload1", Sheet("students.xls"));
             Assert.Contains("Data Has Been Saved Successfully", browser.Html);
-            Assert.Equal(new[] { "601", "Anu", "Ravi", "Mala" }, Db.Query("select * from studentdetail where rollno=601").Single());
-            Assert.Equal(3, Db.Query("select * from studentdetail").Count);
+            Assert.Equal(new[] { "601", "Name601", "Father601", "Mother601" }, Db.Query("select * from studentdetail where rollno=601").Single());
+            Assert.Equal(105, Db.Query("select * from studentdetail").Count);
 
             await browser.Upload("Button2", "FileUpload1", Sheet("students-changed.xls"));
             Assert.Contains("Data Has Been Updated Successfully", browser.Html);
-            Assert.Equal(new[] { "601", "Anu R", "Ravi K", "Mala K" }, Db.Query("select * from studentdetail where rollno=601").Single());
-            Assert.Equal(new[] { "602", "Babu", "Siva", "Rani" }, Db.Query("select * from studentdetail where rollno=602").Single());
+            Assert.Equal(new[] { "704", "New704", "NewFather704", "NewMother704" }, Db.Query("select * from studentdetail where rollno=704").Single());
+            Assert.Equal(new[] { "705", "Name705", "Father705", "Mother705" }, Db.Query("select * from studentdetail where rollno=705").Single());
             Assert.False(File.Exists(Path.Combine(Outbox.Root, "src", "ExcelFile", "students-changed.xls")));
         }
     }
