@@ -192,7 +192,7 @@ class Program
                     w.Byte(0x81); w.UShort(reader.FieldCount);
                     for (int i = 0; i < reader.FieldCount; i++)
                     {
-                        w.Bytes(0, 0, 0, 0); w.UShort(0x0009); // user type; nullable, updatable
+                        w.Bytes(0, 0, 0, 0); w.UShort(0x0001); // user type; flags: nullable
                         w.Byte(0xE7); w.UShort(8000); w.Bytes(Collation);
                         w.Bytes(BVarchar(reader.GetName(i)));
                     }
