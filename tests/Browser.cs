@@ -35,8 +35,7 @@ namespace BulkSmsWebApp.Tests
         /// (a null value leaves the field out, as an unticked box).</summary>
         public Task Click(string button, params (string Name, string Value)[] changes)
         {
-            string value = Attribute(Regex.Match(Html, "<input [^>]*name=\"" + Regex.Escape(button) + "\"[^>]*>").Value, "value");
-            return Post(changes.Append((button, value)));
+            return Post(changes.Append((button, ButtonText(button))));
         }
 
         /// <summary>Posts back as the page's __doPostBack(target, argument) does.</summary>
@@ -58,7 +57,7 @@ namespace BulkSmsWebApp.Tests
             var form = new MultipartFormDataContent();
             foreach (var (name, value) in Fields())
                 form.Add(new StringContent(value), name);
-            form.Add(new StringContent(Attribute(Regex.Match(Html, "<input [^>]*name=\"" + button + "\"[^>]*>").Value, "value")), button);
+            form.Add(new StringContent(ButtonText(button)), button);
             form.Add(new ByteArrayContent(File.ReadAllBytes(path)), fileBox, Path.GetFileName(path));
             await Show(client.PostAsync(Url, form));
         }
@@ -108,6 +107,11 @@ namespace BulkSmsWebApp.Tests
                 if (chosen != null) fields.Add((select.Groups[1].Value, Attribute(chosen, "value")));
             }
             return fields;
+        }
+
+        string ButtonText(string button)
+        {
+            return Attribute(Regex.Match(Html, "<input [^>]*name=\"" + Regex.Escape(button) + "\"[^>]*>").Value, "value");
         }
 
         static string Attribute(string tag, string name)
