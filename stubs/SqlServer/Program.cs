@@ -59,8 +59,7 @@ class Program
                     else if (type == 0x03) Send(stream, Rpc(con, payload));
                 }
             }
-            catch (EndOfStreamException) { }
-            catch (IOException) { }
+            catch (IOException) { } // the client closed the connection
         }
     }
 
@@ -81,7 +80,7 @@ class Program
     static void Send(Stream stream, byte[] payload)
     {
         byte id = 1;
-        for (int at = 0; at < payload.Length || at == 0; at += 4088, id++)
+        for (int at = 0; ; at += 4088, id++)
         {
             int size = Math.Min(4088, payload.Length - at);
             bool last = at + size >= payload.Length;
