@@ -13,8 +13,13 @@ namespace BulkSmsWebApp
     {
         SqlDataAdapter da = new SqlDataAdapter("", System.Configuration.ConfigurationManager.ConnectionStrings["mycon"].ToString());
         DataSet ds = new DataSet();
+        bool failed;
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["user"] == null)
+            {
+                Response.Redirect("login.aspx", true);
+            }
         }
         protected void Button3_Click(object sender, EventArgs e)
         {
@@ -61,13 +66,13 @@ namespace BulkSmsWebApp
             {
                 if (str != "")
                 {
-                    string final = message.Replace("##", a4[i].ToString());
+                    string final = message.Replace("##", a4.ElementAtOrDefault(i));
                     final = final + "\n Date: " + DateTime.Today.ToShortDateString();
                     send_sms(str, final);
                     i++;
                 }
             }
-            Response.Write("<script>alert('Message Sent Successfully');</script>");
+            Response.Write(failed ? "<script>alert('Message does not Sent Successfully');</script>" : "<script>alert('Message Sent Successfully');</script>");
         }
 
         public static string GetResponse(string sURL)
@@ -110,10 +115,11 @@ namespace BulkSmsWebApp
             string type = "uni";
 
             string SendSMSURL = "http://smshorizon.co.in/api/sendsms.php?user="
-                 + apikey + "&apikey=" + securitykey + "&mobile=" + strMsg + "&senderid="
-                 + SenderId + "&message=" + strSMS + "&type=" + type;
+                 + apikey + "&apikey=" + securitykey + "&mobile=" + HttpUtility.UrlEncode(strMsg) + "&senderid="
+                 + SenderId + "&message=" + HttpUtility.UrlEncode(strSMS) + "&type=" + type;
 
             string strResult = GetResponse(SendSMSURL);
+            failed = failed || strResult == "";
 
             GridView1.Visible = false;
             DropDownList1.SelectedIndex = 0;
