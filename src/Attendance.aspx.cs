@@ -12,6 +12,7 @@ namespace BulkSmsWebApp
     {
         SqlDataAdapter da = new SqlDataAdapter("", System.Configuration.ConfigurationManager.ConnectionStrings["mycon"].ToString());
         DataSet ds = new DataSet();
+        bool failed;
         protected void Data_load_fun(int Syear)
         {
             GridView1.Visible = true;
@@ -187,7 +188,7 @@ namespace BulkSmsWebApp
                     }
                 }
             }
-            Response.Write("<script>alert('Message Sent Successfully');</script>");
+            Response.Write(failed ? "<script>alert('Message does not Sent Successfully');</script>" : "<script>alert('Message Sent Successfully');</script>");
         }
 
         public static string GetResponse(string sURL)
@@ -221,9 +222,10 @@ namespace BulkSmsWebApp
                 string strSMS = mymsg;
                 string type = "txt";
 
-                string SendSMSURL = "http://smshorizon.co.in/api/sendsms.php?user=" + apikey + "&apikey=" + securitykey + "&mobile=" + strMsg + "&senderid=" + SenderId + "&message=" + strSMS + "&type=" + type;
+                string SendSMSURL = "http://smshorizon.co.in/api/sendsms.php?user=" + apikey + "&apikey=" + securitykey + "&mobile=" + HttpUtility.UrlEncode(strMsg) + "&senderid=" + SenderId + "&message=" + HttpUtility.UrlEncode(strSMS) + "&type=" + type;
 
                 string strResult = GetResponse(SendSMSURL);
+                failed = failed || strResult == "";
 
                 GridView1.Visible = false;
                 DropDownList1.SelectedIndex = 0;

@@ -25,6 +25,18 @@ namespace BulkSmsWebApp.Tests
         }
 
         [Fact]
+        public async Task A_message_the_gateway_refuses_is_reported_as_not_sent()
+        {
+            Db.Execute("delete from Students_info");
+            Db.Execute("insert into Students_info values (201, 'Deepa', '9000000201', 2), (202, 'Elan', null, 2)");
+            Browser browser = await LoginTests.SignedIn();
+            await browser.PostBack("DropDownList1", "", ("DropDownList1", "Second Year"));
+            await browser.Click("Button3", ("GridView1$ctl02$chkEmp", "on"), ("GridView1$ctl03$chkEmp", "on"), ("DropDownList2", "Morning"));
+            Assert.Contains("alert('Message does not Sent Successfully')", browser.Html);
+            Assert.DoesNotContain("alert('Message Sent Successfully')", browser.Html);
+        }
+
+        [Fact]
         public async Task Logout_ends_the_session()
         {
             Browser browser = await LoginTests.SignedIn();
