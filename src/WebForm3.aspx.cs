@@ -55,7 +55,13 @@ namespace BulkSmsWebApp
             }
 
 
-            // This block runs on every request, before any button or grid event handler.
+            // A change of semester posts back the old semester's grid, whose cells do not match the
+            // new semester's positions below. DropDownList1_SelectedIndexChanged reloads the grid.
+            if (Request.Form["__EVENTTARGET"] == DropDownList1.UniqueID)
+            {
+                return;
+            }
+            // This block runs on every other request, before any button or grid event handler.
             // Button1_Click therefore reads TextBox1 and TextBox3 as they were just rebuilt from
             // the rows ticked now. Moving this code into a handler would change what gets sent.
             string s = "";
@@ -354,8 +360,7 @@ namespace BulkSmsWebApp
 
         /// <summary>
         /// Makes a GET request to the URL and returns the response body read as UTF-8. Any
-        /// exception is swallowed and an empty string is returned, so callers cannot tell a failure
-        /// from an empty reply.
+        /// exception, such as a gateway error, is passed on to the caller.
         /// </summary>
         public static string GetResponse(string sURL)
         {
@@ -377,7 +382,7 @@ namespace BulkSmsWebApp
             }
             catch (Exception)
             {
-                return "";
+                throw;
             }
         }
         /// <summary>

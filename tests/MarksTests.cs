@@ -41,6 +41,15 @@ namespace BulkSmsWebApp.Tests
         }
 
         [Fact]
+        public async Task Picking_another_semester_with_a_row_ticked_shows_that_semester()
+        {
+            Seed(2);
+            Browser browser = await Sem4Grid();
+            await browser.PostBack("DropDownList1", "", ("GridView1$ctl02$chkEmp", "on"), ("DropDownList1", "Sem5"));
+            Assert.Contains("CS6551", browser.Html);
+        }
+
+        [Fact]
         public async Task Edit_then_Update_saves_the_new_mark()
         {
             Seed(2);
