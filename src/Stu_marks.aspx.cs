@@ -36,6 +36,11 @@ namespace BulkSmsWebApp
         {
             string filename = Path.GetFileName(FileUpload1.FileName);
             filename = filename.Replace(" ", "");
+            if (!new[] { ".xls", ".xlsx" }.Contains(Path.GetExtension(filename).ToLower()))
+            {
+                Label3.Text = "Only Excel files can be imported";
+                return;
+            }
             FileUpload1.SaveAs(Server.MapPath("~/ExcelFile/") + filename);
             String fileLocation = Server.MapPath("~/ExcelFile/") + filename;
             OleDbConnection ole = new OleDbConnection("Provider = Microsoft.ACE.OLEDB.12.0; Data Source = " + fileLocation + "; Extended Properties=Excel 8.0; Persist Security Info = False");
@@ -44,7 +49,7 @@ namespace BulkSmsWebApp
             OleDbDataReader r = ol.ExecuteReader();
             int rollno1;
             string sname1, fname1, mname1;
-            while (r.Read())
+            while (r.Read() && r[0].ToString() != "")
             {
                 rollno1 = Convert.ToInt32(r[0].ToString());
                 sname1 = r[1].ToString();
@@ -53,6 +58,8 @@ namespace BulkSmsWebApp
                 savedata(rollno1, sname1, fname1, mname1);
             }
             Label3.Text = "Data Has Been Saved Successfully";
+            ole.Close();
+            File.Delete(fileLocation);
         }
         void UpdateDatabase(int rollno1, string sname1, string fname1, string mname1)
         {
@@ -75,6 +82,11 @@ namespace BulkSmsWebApp
 
             string filename = Path.GetFileName(FileUpload1.FileName);
             filename = filename.Replace(" ", "");
+            if (!new[] { ".xls", ".xlsx" }.Contains(Path.GetExtension(filename).ToLower()))
+            {
+                Label4.Text = "Only Excel files can be imported";
+                return;
+            }
             FileUpload1.SaveAs(Server.MapPath("~/ExcelFile/") + filename);
             String fileLocation = Server.MapPath("~/ExcelFile/") + filename;
             OleDbConnection ole = new OleDbConnection("Provider = Microsoft.ACE.OLEDB.12.0; Data Source = " + fileLocation + "; Extended Properties=Excel 8.0; Persist Security Info = False");
