@@ -29,11 +29,13 @@ namespace BulkSmsWebApp
             cmd.Parameters.AddWithValue("@password", (object)passwprd ?? DBNull.Value);
             if (cmd.ExecuteReader().Read())
             {
+                con.Close();
                 Session["user"] = username;
                 Response.Redirect("Attendance.aspx");
             }
             else
             {
+                con.Close();
                 ClientScript.RegisterClientScriptBlock(this.GetType(), "alert", "alert('Invalid login')", true);
             }
         }

@@ -25,6 +25,7 @@ namespace BulkSmsWebApp
                 com.Parameters.AddWithValue("@dob", TextBox2.Text);
                 if (com.ExecuteReader().Read())
                 {
+                    con.Close();
                     Response.Redirect("Home.aspx");
                 }
                 else
@@ -37,6 +38,7 @@ namespace BulkSmsWebApp
             }
             catch (Exception ex)
             {
+                con.Close();
                 Response.Write(ex.Message);
             }
         }
