@@ -9,6 +9,8 @@ namespace BulkSmsWebApp.Tests
     {
         static string Sheet(string name) => Path.Combine(Outbox.Root, "tests", "data", name);
 
+        static bool Kept(string name) => File.Exists(Path.Combine(Outbox.Root, "src", "ExcelFile", name));
+
         /// <summary>The sheets hold more rows than the connection pool (100), and in the changed
         /// one an empty roll number comes before roll 705.</summary>
         [Fact]
@@ -21,13 +23,13 @@ namespace BulkSmsWebApp.Tests
             Assert.Contains("Data Has Been Saved Successfully", browser.Html);
             Assert.Equal(new[] { "601", "Name601", "Father601", "Mother601" }, Db.Query("select * from studentdetail where rollno=601").Single());
             Assert.Equal(105, Db.Query("select * from studentdetail").Count);
-            Assert.False(File.Exists(Path.Combine(Outbox.Root, "src", "ExcelFile", "students.xls")));
+            Assert.False(Kept("students.xls"));
 
             await browser.Upload("Button2", "FileUpload1", Sheet("students-changed.xls"));
             Assert.Contains("Data Has Been Updated Successfully", browser.Html);
             Assert.Equal(new[] { "704", "New704", "NewFather704", "NewMother704" }, Db.Query("select * from studentdetail where rollno=704").Single());
             Assert.Equal(new[] { "705", "Name705", "Father705", "Mother705" }, Db.Query("select * from studentdetail where rollno=705").Single());
-            Assert.False(File.Exists(Path.Combine(Outbox.Root, "src", "ExcelFile", "students-changed.xls")));
+            Assert.False(Kept("students-changed.xls"));
         }
 
         [Fact]
@@ -44,7 +46,7 @@ namespace BulkSmsWebApp.Tests
             File.WriteAllText(notes, "roll no,name");
             await browser.Upload("Button1", "FileUpload1", notes);
             Assert.Contains("Only Excel files can be imported", browser.Html);
-            Assert.False(File.Exists(Path.Combine(Outbox.Root, "src", "ExcelFile", "notes.txt")));
+            Assert.False(Kept("notes.txt"));
         }
     }
 }
