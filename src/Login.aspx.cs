@@ -21,12 +21,12 @@ namespace BulkSmsWebApp
         protected void Button1_Click1(object sender, EventArgs e)
         {
             string username = Request.Form["UserName"]; 
-            string passwprd = Request.Form["Password"];
+            string password = Request.Form["Password"];
             con.Open();
             string qry = "select * from login where Username=@username and password=@password";
             cmd = new SqlCommand(qry, con);
             cmd.Parameters.AddWithValue("@username", (object)username ?? DBNull.Value);
-            cmd.Parameters.AddWithValue("@password", (object)passwprd ?? DBNull.Value);
+            cmd.Parameters.AddWithValue("@password", (object)password ?? DBNull.Value);
             if (cmd.ExecuteReader().Read())
             {
                 con.Close();
@@ -44,9 +44,9 @@ namespace BulkSmsWebApp
 
         protected void Button2_Click(object sender, EventArgs e)
         {
-            string username = Request.Form["user"]; ;
-            string password = Request.Form["password"]; ;
-            string confirmpassword = Request.Form["confirmpassword"]; ;
+            string username = Request.Form["user"];
+            string password = Request.Form["password"];
+            string confirmpassword = Request.Form["confirmpassword"];
             string email = Request.Form["email"];
             if (cmd == null)
             {

@@ -10,7 +10,6 @@ namespace BulkSmsWebApp
     public partial class Student_SignIn : System.Web.UI.Page
     {
         SqlConnection con = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["mycon"].ToString());
-        SqlCommand com = new SqlCommand();
 
         protected void Page_Load(object sender, EventArgs e)
         {
