@@ -215,14 +215,12 @@ namespace BulkSmsWebApp
         {
             try
             {
-                string apikey = "YOUR_SMS_USER";
+                string user = "YOUR_SMS_USER";
                 string securitykey = "YOUR_SMS_API_KEY";
-                string strMsg = mobnum;
                 string SenderId = "ZALVARIX";
-                string strSMS = mymsg;
                 string type = "txt";
 
-                string SendSMSURL = "http://smshorizon.co.in/api/sendsms.php?user=" + apikey + "&apikey=" + securitykey + "&mobile=" + HttpUtility.UrlEncode(strMsg) + "&senderid=" + SenderId + "&message=" + HttpUtility.UrlEncode(strSMS) + "&type=" + type;
+                string SendSMSURL = "http://smshorizon.co.in/api/sendsms.php?user=" + user + "&apikey=" + securitykey + "&mobile=" + HttpUtility.UrlEncode(mobnum) + "&senderid=" + SenderId + "&message=" + HttpUtility.UrlEncode(mymsg) + "&type=" + type;
 
                 string strResult = GetResponse(SendSMSURL);
                 failed = failed || strResult == "";

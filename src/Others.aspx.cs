@@ -107,16 +107,14 @@ namespace BulkSmsWebApp
 
         protected void send_sms(string mobnum, string mymsg)
         {
-            string apikey = "YOUR_SMS_USER";
+            string user = "YOUR_SMS_USER";
             string securitykey = "YOUR_SMS_API_KEY";
-            string strMsg = mobnum;
             string SenderId = "ZALVARIX";
-            string strSMS = mymsg;
             string type = "uni";
 
             string SendSMSURL = "http://smshorizon.co.in/api/sendsms.php?user="
-                 + apikey + "&apikey=" + securitykey + "&mobile=" + HttpUtility.UrlEncode(strMsg) + "&senderid="
-                 + SenderId + "&message=" + HttpUtility.UrlEncode(strSMS) + "&type=" + type;
+                 + user + "&apikey=" + securitykey + "&mobile=" + HttpUtility.UrlEncode(mobnum) + "&senderid="
+                 + SenderId + "&message=" + HttpUtility.UrlEncode(mymsg) + "&type=" + type;
 
             string strResult = GetResponse(SendSMSURL);
             failed = failed || strResult == "";

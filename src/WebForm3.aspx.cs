@@ -400,7 +400,7 @@ namespace BulkSmsWebApp
                 string message = HttpUtility.UrlEncode(mymsg);
                 // "txt" sends plain text. Per the note above, "uni" would send UTF-8.
                 string type = "txt";//if txt for "Text" and uni for UTF8
-                GetResponse("http://smshorizon.co.in/api/sendsms.php?user=" + user + "&apikey=" + pass + "&mobile=" + mobile + "&senderid=" + sender + "&message=" + message + "&type=" + type ?? "");
+                GetResponse("http://smshorizon.co.in/api/sendsms.php?user=" + user + "&apikey=" + pass + "&mobile=" + mobile + "&senderid=" + sender + "&message=" + message + "&type=" + type);
                 Response.Write("<script>alert('Message Sent Successfully');</script>");
                 GridView1.Visible = false;
                 DropDownList1.SelectedIndex = 0;
