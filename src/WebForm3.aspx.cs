@@ -134,13 +134,13 @@ namespace BulkSmsWebApp
 
                             string name = row.Cells[3].Text;
                             string no = row.Cells[6].Text;
-                            string ma = row.Cells[7].Text;
-                            string ec = row.Cells[8].Text;
-                            string cs1 = row.Cells[9].Text;
-                            string cs2 = row.Cells[10].Text;
+                            string it6801 = row.Cells[7].Text;
+                            string el3 = row.Cells[8].Text;
+                            string el4 = row.Cells[9].Text;
+                            string el5 = row.Cells[10].Text;
                             // Unlike the Sem4 block, this one adds "\n" before the closing comma.
                             // The split still gives one block per student.
-                            s = s + "Roll_NO:" + roll_no + "\nName:" + name + "\nExam:" + TextBox4.Text + "\nIT6801:" + ma + "\nElectiveIII:" + ec + "\nElectiveIV:" + cs1 + "\nElectiveV:" + cs2 + "\n,";
+                            s = s + "Roll_NO:" + roll_no + "\nName:" + name + "\nExam:" + TextBox4.Text + "\nIT6801:" + it6801 + "\nElectiveIII:" + el3 + "\nElectiveIV:" + el4 + "\nElectiveV:" + el5 + "\n,";
                             b = b + no + ",\n";
                         }
                         else
@@ -176,13 +176,13 @@ namespace BulkSmsWebApp
 
                             string name = row.Cells[3].Text;
                             string no = row.Cells[6].Text;
-                            string cs5551 = row.Cells[7].Text;
-                            string it5501 = row.Cells[8].Text;
-                            string cs5502 = row.Cells[9].Text;
-                            string it5502 = row.Cells[10].Text;
-                            string it5503 = row.Cells[11].Text;
-                            string ec5801 = row.Cells[12].Text;
-                            s = s + "Roll_NO:" + roll_no + "\nName:" + name + "\nExam:" + TextBox4.Text + "\nCS6551:" + cs5551 + "\nIT6501:" + it5501 + "\nCS6502:" + cs5502 + "\nIT6502:" + it5502 + "\nIT6503:" + it5503 + "\nEC6801:" + ec5801 + "\n,";
+                            string cs6551 = row.Cells[7].Text;
+                            string it6501 = row.Cells[8].Text;
+                            string cs6502 = row.Cells[9].Text;
+                            string it6502 = row.Cells[10].Text;
+                            string it6503 = row.Cells[11].Text;
+                            string ec6801 = row.Cells[12].Text;
+                            s = s + "Roll_NO:" + roll_no + "\nName:" + name + "\nExam:" + TextBox4.Text + "\nCS6551:" + cs6551 + "\nIT6501:" + it6501 + "\nCS6502:" + cs6502 + "\nIT6502:" + it6502 + "\nIT6503:" + it6503 + "\nEC6801:" + ec6801 + "\n,";
                             b = b + no + ",\n";
                         }
                         else
@@ -218,13 +218,13 @@ namespace BulkSmsWebApp
 
                             string name = row.Cells[3].Text;
                             string no = row.Cells[6].Text;
-                            string cs6 = row.Cells[7].Text;
-                            string it6 = row.Cells[8].Text;
+                            string cs6601 = row.Cells[7].Text;
+                            string it6601 = row.Cells[8].Text;
                             string cs6659 = row.Cells[9].Text;
                             string cs6660 = row.Cells[10].Text;
-                            string it660 = row.Cells[11].Text;
+                            string it6602 = row.Cells[11].Text;
                             string elec = row.Cells[12].Text;
-                            s = s + "Roll_NO:" + roll_no + "\nName:" + name + "\nExam:" + TextBox4.Text + "\nCS6601:" + cs6 + "\nIT6601:" + it6 + "\nCS6659:" + cs6659 + "\nCS6660:" + cs6660 + "\nIT6602:" + it660 + "\nElectiveI:" + elec + "\n,";
+                            s = s + "Roll_NO:" + roll_no + "\nName:" + name + "\nExam:" + TextBox4.Text + "\nCS6601:" + cs6601 + "\nIT6601:" + it6601 + "\nCS6659:" + cs6659 + "\nCS6660:" + cs6660 + "\nIT6602:" + it6602 + "\nElectiveI:" + elec + "\n,";
                             b = b + no + ",\n";
                         }
                         else
@@ -261,12 +261,12 @@ namespace BulkSmsWebApp
 
                             string name = row.Cells[3].Text;
                             string no = row.Cells[6].Text;
-                            string it6 = row.Cells[7].Text;
-                            string cs6 = row.Cells[8].Text;
-                            string it660 = row.Cells[9].Text;
-                            string cs6659 = row.Cells[10].Text;
+                            string it6701 = row.Cells[7].Text;
+                            string cs6701 = row.Cells[8].Text;
+                            string it6702 = row.Cells[9].Text;
+                            string cs6703 = row.Cells[10].Text;
                             string elec = row.Cells[11].Text;
-                            s = s + "Roll_NO:" + roll_no + "\nName:" + name + "\nExam:" + TextBox4.Text + "\nIT6701:" + it6 + "\nCS6701:" + cs6 + "\nIT6702:" + it660 + "\nCS6703:" + cs6659 + "\nElectiveII:" + elec + "\n,";
+                            s = s + "Roll_NO:" + roll_no + "\nName:" + name + "\nExam:" + TextBox4.Text + "\nIT6701:" + it6701 + "\nCS6701:" + cs6701 + "\nIT6702:" + it6702 + "\nCS6703:" + cs6703 + "\nElectiveII:" + elec + "\n,";
                             b = b + no + ",\n";
                         }
                         else
@@ -420,31 +420,29 @@ namespace BulkSmsWebApp
         protected void Button1_Click(object sender, EventArgs e)
         {
             int i = 0;
-            string s = TextBox1.Text;
-            string b = TextBox3.Text;
-            string[] array = s.Split(',');
-            string[] array2 = b.Split(',');
+            string[] mobiles = TextBox1.Text.Split(',');
+            string[] results = TextBox3.Text.Split(',');
             // "##" is a placeholder. It is replaced by that student's result block from TextBox3.
             TextBox2.Text = "Info:\n##";
             string mymsg = TextBox2.Text;
             // Trimming removes the "\n" left after each comma. The trailing element becomes "" and
             // is skipped below.
-            for (i = 0; i < array.Length; i++)
+            for (i = 0; i < mobiles.Length; i++)
             {
-                array[i] = array[i].Trim();
+                mobiles[i] = mobiles[i].Trim();
             }
             i = 0;
-            foreach (var v in array)
+            foreach (var mobile in mobiles)
             {
 
                 // i moves forward only for non-empty numbers, so the nth number is paired with the
-                // nth result block in array2.
-                if (v != "")
+                // nth result block in results.
+                if (mobile != "")
                 {
-                    string mm = mymsg.Replace("##", array2[i].ToString());
+                    string final = mymsg.Replace("##", results[i]);
                     // The date is the server's date, in the server culture's short format.
-                    mm = mm + "\n Date: " + System.DateTime.Today.ToShortDateString();
-                    send_sms(v, mm);
+                    final = final + "\n Date: " + System.DateTime.Today.ToShortDateString();
+                    send_sms(mobile, final);
                     i = i + 1;
                 }
             }
@@ -482,7 +480,7 @@ namespace BulkSmsWebApp
             {
                 string roll_no = ((TextBox)row.Cells[2].Controls[0]).Text;
                 string name = ((TextBox)row.Cells[3].Controls[0]).Text;
-                string no = ((TextBox)row.Cells[4].Controls[0]).Text;
+                string batch = ((TextBox)row.Cells[4].Controls[0]).Text;
                 string sem = ((TextBox)row.Cells[5].Controls[0]).Text;
                 string mob = ((TextBox)row.Cells[6].Controls[0]).Text;
                 string ma = ((TextBox)row.Cells[7].Controls[0]).Text;
@@ -492,9 +490,7 @@ namespace BulkSmsWebApp
                 string cs3 = ((TextBox)row.Cells[11].Controls[0]).Text;
                 cmd = new SqlCommand("update stud_info set Student_Name=@Student_Name,Batch=@Batch,Mobile_No=@Mobile_No,Semester=@Semester,MA6453=@MA6453,EC6504=@EC6504,CS6401=@CS6401,CS6402=@CS6402,CS6403=@CS6403 where Roll_No=@Roll_No", con);
                 cmd.Parameters.AddWithValue("@Student_Name", name);
-                // Cell 4 holds Batch, so the variable "no" here carries the batch value and not a
-                // mobile number.
-                cmd.Parameters.AddWithValue("@Batch", no);
+                cmd.Parameters.AddWithValue("@Batch", batch);
                 cmd.Parameters.AddWithValue("@Mobile_No", mob);
                 cmd.Parameters.AddWithValue("@Semester", sem);
                 cmd.Parameters.AddWithValue("@MA6453", ma);
@@ -509,7 +505,7 @@ namespace BulkSmsWebApp
             {
                 string roll_no = ((TextBox)row.Cells[2].Controls[0]).Text;
                 string name = ((TextBox)row.Cells[3].Controls[0]).Text;
-                string no = ((TextBox)row.Cells[4].Controls[0]).Text;
+                string batch = ((TextBox)row.Cells[4].Controls[0]).Text;
                 string sem = ((TextBox)row.Cells[5].Controls[0]).Text;
                 string mob = ((TextBox)row.Cells[6].Controls[0]).Text;
                 string cs = ((TextBox)row.Cells[7].Controls[0]).Text;
@@ -520,7 +516,7 @@ namespace BulkSmsWebApp
                 string ec = ((TextBox)row.Cells[12].Controls[0]).Text;
                 cmd = new SqlCommand("update stud_info set Student_Name=@Student_Name,Batch=@Batch,Mobile_No=@Mobile_No,Semester=@Semester,CS6551=@CS6551,IT6501=@IT6501,CS6502=@CS6502,IT6502=@IT6502,IT6503=@IT6503,EC6801=@EC6801 where Roll_No=@Roll_No", con);
                 cmd.Parameters.AddWithValue("@Student_Name", name);
-                cmd.Parameters.AddWithValue("@Batch", no);
+                cmd.Parameters.AddWithValue("@Batch", batch);
                 cmd.Parameters.AddWithValue("@Mobile_No", mob);
                 cmd.Parameters.AddWithValue("@Semester", sem);
                 cmd.Parameters.AddWithValue("@CS6551", cs);
@@ -535,25 +531,25 @@ namespace BulkSmsWebApp
             {
                 string roll_no = ((TextBox)row.Cells[2].Controls[0]).Text;
                 string name = ((TextBox)row.Cells[3].Controls[0]).Text;
-                string no = ((TextBox)row.Cells[4].Controls[0]).Text;
+                string batch = ((TextBox)row.Cells[4].Controls[0]).Text;
                 string sem = ((TextBox)row.Cells[5].Controls[0]).Text;
                 string mob = ((TextBox)row.Cells[6].Controls[0]).Text;
-                string cs76 = ((TextBox)row.Cells[7].Controls[0]).Text;
-                string it66 = ((TextBox)row.Cells[8].Controls[0]).Text;
-                string cs676659 = ((TextBox)row.Cells[9].Controls[0]).Text;
-                string cs676660 = ((TextBox)row.Cells[10].Controls[0]).Text;
-                string it660 = ((TextBox)row.Cells[11].Controls[0]).Text;
+                string cs6601 = ((TextBox)row.Cells[7].Controls[0]).Text;
+                string it6601 = ((TextBox)row.Cells[8].Controls[0]).Text;
+                string cs6659 = ((TextBox)row.Cells[9].Controls[0]).Text;
+                string cs6660 = ((TextBox)row.Cells[10].Controls[0]).Text;
+                string it6602 = ((TextBox)row.Cells[11].Controls[0]).Text;
                 string elec = ((TextBox)row.Cells[12].Controls[0]).Text;
                 cmd = new SqlCommand("update stud_info set Student_Name=@Student_Name,Batch=@Batch,Mobile_No=@Mobile_No,Semester=@Semester,CS6601=@CS6601,IT6601=@IT6601,CS6659=@CS6659,CS6660=@CS6660,IT6602 =@IT6602,ElectiveI=@ElectiveI where Roll_No=@Roll_No", con);
                 cmd.Parameters.AddWithValue("@Student_Name", name);
-                cmd.Parameters.AddWithValue("@Batch", no);
+                cmd.Parameters.AddWithValue("@Batch", batch);
                 cmd.Parameters.AddWithValue("@Mobile_No", mob);
                 cmd.Parameters.AddWithValue("@Semester", sem);
-                cmd.Parameters.AddWithValue("@CS6601", cs76);
-                cmd.Parameters.AddWithValue("@IT6601", it66);
-                cmd.Parameters.AddWithValue("@CS6659", cs676659);
-                cmd.Parameters.AddWithValue("@CS6660", cs676660);
-                cmd.Parameters.AddWithValue("@IT6602", it660);
+                cmd.Parameters.AddWithValue("@CS6601", cs6601);
+                cmd.Parameters.AddWithValue("@IT6601", it6601);
+                cmd.Parameters.AddWithValue("@CS6659", cs6659);
+                cmd.Parameters.AddWithValue("@CS6660", cs6660);
+                cmd.Parameters.AddWithValue("@IT6602", it6602);
                 cmd.Parameters.AddWithValue("@ElectiveI", elec);
                 cmd.Parameters.AddWithValue("@Roll_No", roll_no);
             }
@@ -561,23 +557,23 @@ namespace BulkSmsWebApp
             {
                 string roll_no = ((TextBox)row.Cells[2].Controls[0]).Text;
                 string name = ((TextBox)row.Cells[3].Controls[0]).Text;
-                string no = ((TextBox)row.Cells[4].Controls[0]).Text;
+                string batch = ((TextBox)row.Cells[4].Controls[0]).Text;
                 string sem = ((TextBox)row.Cells[5].Controls[0]).Text;
                 string mob = ((TextBox)row.Cells[6].Controls[0]).Text;
-                string it67 = ((TextBox)row.Cells[7].Controls[0]).Text;
-                string cs67 = ((TextBox)row.Cells[8].Controls[0]).Text;
-                string it660 = ((TextBox)row.Cells[9].Controls[0]).Text;
-                string cs67659 = ((TextBox)row.Cells[10].Controls[0]).Text;
+                string it6701 = ((TextBox)row.Cells[7].Controls[0]).Text;
+                string cs6701 = ((TextBox)row.Cells[8].Controls[0]).Text;
+                string it6702 = ((TextBox)row.Cells[9].Controls[0]).Text;
+                string cs6703 = ((TextBox)row.Cells[10].Controls[0]).Text;
                 string elec = ((TextBox)row.Cells[11].Controls[0]).Text;
                 cmd = new SqlCommand("update stud_info set Student_Name=@Student_Name,Batch=@Batch,Mobile_No=@Mobile_No,Semester=@Semester,IT6701=@IT6701,CS6701=@CS6701,IT6702=@IT6702,CS6703=@CS6703,ElectiveII =@ElectiveII where Roll_No=@Roll_No", con);
                 cmd.Parameters.AddWithValue("@Student_Name", name);
-                cmd.Parameters.AddWithValue("@Batch", no);
+                cmd.Parameters.AddWithValue("@Batch", batch);
                 cmd.Parameters.AddWithValue("@Mobile_No", mob);
                 cmd.Parameters.AddWithValue("@Semester", sem);
-                cmd.Parameters.AddWithValue("@IT6701", it67);
-                cmd.Parameters.AddWithValue("@CS6701", cs67);
-                cmd.Parameters.AddWithValue("@IT6702", it660);
-                cmd.Parameters.AddWithValue("@CS6703", cs67659);
+                cmd.Parameters.AddWithValue("@IT6701", it6701);
+                cmd.Parameters.AddWithValue("@CS6701", cs6701);
+                cmd.Parameters.AddWithValue("@IT6702", it6702);
+                cmd.Parameters.AddWithValue("@CS6703", cs6703);
                 cmd.Parameters.AddWithValue("@ElectiveII", elec);
                 cmd.Parameters.AddWithValue("@Roll_No", roll_no);
             }
@@ -585,19 +581,19 @@ namespace BulkSmsWebApp
             {
                 string roll_no = ((TextBox)row.Cells[2].Controls[0]).Text;
                 string name = ((TextBox)row.Cells[3].Controls[0]).Text;
-                string no = ((TextBox)row.Cells[4].Controls[0]).Text;
+                string batch = ((TextBox)row.Cells[4].Controls[0]).Text;
                 string sem = ((TextBox)row.Cells[5].Controls[0]).Text;
                 string mob = ((TextBox)row.Cells[6].Controls[0]).Text;
-                string it67 = ((TextBox)row.Cells[7].Controls[0]).Text;
+                string it6801 = ((TextBox)row.Cells[7].Controls[0]).Text;
                 string el3 = ((TextBox)row.Cells[8].Controls[0]).Text;
                 string el4 = ((TextBox)row.Cells[9].Controls[0]).Text;
                 string el5 = ((TextBox)row.Cells[10].Controls[0]).Text;
                 cmd = new SqlCommand("update stud_info set Student_Name=@Student_Name,Batch=@Batch,Mobile_No=@Mobile_No,Semester=@Semester,IT6801=@IT6801,ElectiveIII=@ElectiveIII,ElectiveIV=@ElectiveIV,ElectiveV=@ElectiveV where Roll_No=@Roll_No", con);
                 cmd.Parameters.AddWithValue("@Student_Name", name);
-                cmd.Parameters.AddWithValue("@Batch", no);
+                cmd.Parameters.AddWithValue("@Batch", batch);
                 cmd.Parameters.AddWithValue("@Mobile_No", mob);
                 cmd.Parameters.AddWithValue("@Semester", sem);
-                cmd.Parameters.AddWithValue("@IT6801", it67);
+                cmd.Parameters.AddWithValue("@IT6801", it6801);
                 cmd.Parameters.AddWithValue("@ElectiveIII", el3);
                 cmd.Parameters.AddWithValue("@ElectiveIV", el4);
                 cmd.Parameters.AddWithValue("@ElectiveV", el5);
