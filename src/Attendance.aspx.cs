@@ -61,7 +61,6 @@ namespace BulkSmsWebApp
         }
         protected void chkEmp_CheckedChanged(object sender, EventArgs e)
         {
-            GridViewRow row = (GridViewRow)((CheckBox)sender).NamingContainer;
         }
         protected void ChkHeader_CheckedChanged(object sender, EventArgs e)
         {

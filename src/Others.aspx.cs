@@ -236,7 +236,6 @@ namespace BulkSmsWebApp
 
         protected void chkCtrl_CheckedChanged(object sender, EventArgs e)
         {
-            GridViewRow row = (GridViewRow)((CheckBox)sender).NamingContainer;
         }
     }
 }

@@ -672,12 +672,10 @@ namespace BulkSmsWebApp
 
         }
         /// <summary>
-        /// Finds the row that owns the checkbox. The ticked state itself is read in Page_Load.
+        /// The ticked state is read in Page_Load.
         /// </summary>
         protected void ChkEmp_CheckedChanged(object sender, EventArgs e)
         {
-            CheckBox chkRow = (sender as CheckBox);
-            GridViewRow row = (GridViewRow)chkRow.NamingContainer;
         }
         /// <summary>
         /// The header checkbox sets or clears every row's "chkEmp" box. The send list is still
